@@ -41,7 +41,7 @@ namespace UnityEngine
 
         public static void Run(float seconds)
         {
-            for (int i = Math.Max(1, (int)Math.Round(seconds / FrameTime)); i > 0; i--)
+            for (int i = Math.Max(1, (int)Math.Round(seconds / FrameTime)); i > 0 && !QuitRequested; i--)
                 Frame();
         }
 
