@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -11,19 +9,13 @@ public class SoundTests
     [Fact]
     public void AudioManagerPlaysSoundsByNameAndWarnsOfUnknownOnes()
     {
-        Engine.Reset();
-        var manager = new GameObject("AudioManager").AddComponent<AudioManager>();
-        manager.sounds = new[] { new Sound { name = "Success", clip = new AudioClip { name = "success-clip" }, volume = 1 } };
-        Engine.Frame();
-        var shown = new StringWriter();
-        var log = new StringWriter();
-        Console.SetOut(shown);
-        Console.SetError(log);
+        var play = new Play();
+        play.Do("wait 0.02");
 
-        manager.play("Success");
-        manager.play("Missing");
+        string heard = Play.Heard(() => { play.room.gm.audioManager.play("Success"); play.room.gm.audioManager.play("Missing"); });
 
-        Assert.Equal("sound success-clip" + Environment.NewLine, shown.ToString());
-        Assert.Contains("Sound: Missing not found", log.ToString());
+        Assert.Contains("sound Success", heard);
+        Assert.Contains("Sound: Missing not found", heard);
+        Assert.DoesNotContain("sound Missing", heard);
     }
 }
