@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 
 // The host's part: builds the room (as loading the scene would, silently), then runs frames and
@@ -27,18 +28,22 @@ public static class Commands
         string argument = words.Length > 1 ? words[1] : "";
         switch (words[0])
         {
-            case "look" when Engine.Find(argument) != null:
-                Engine.Aimed = Engine.Find(argument);
-                Engine.Frame();
-                break;
             case "look":
-                Console.WriteLine($"There is nothing named '{argument}'.");
+                GameObject aimed = Engine.Find(argument);
+                if (aimed == null)
+                {
+                    Console.WriteLine($"There is nothing named '{argument}'.");
+                    break;
+                }
+                Engine.Aimed = aimed;
+                Engine.Frame();
                 break;
             case "click":
                 Engine.Click();
                 Engine.Frame();
                 break;
-            case "press" or "release" when Enum.TryParse(argument, out KeyCode key) && Enum.IsDefined(key):
+            case "press" or "release" when Enum.GetNames<KeyCode>().Contains(argument):
+                KeyCode key = Enum.Parse<KeyCode>(argument);
                 if (words[0] == "press")
                     Engine.Press(key);
                 else
