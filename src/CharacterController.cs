@@ -196,14 +196,15 @@ public class CharacterController : MonoBehaviour
             if (velocity.magnitude > 1f)
                 velocity = velocity.normalized;
             // Keeping the rigidbody's own y velocity leaves gravity and falling to the physics
-            // engine.
-            rb.velocity = new Vector3(velocity.x * maxMovementSpeed, rb.velocity.y, velocity.z * maxMovementSpeed);
+            // engine; on stairs the upward push of movementDirection lifts the body instead.
+            rb.velocity = new Vector3(velocity.x * maxMovementSpeed, stairs ? movementDirection.y : rb.velocity.y, velocity.z * maxMovementSpeed);
         }
         else
         {
-            // With no key held, velocity is reloaded from the rigidbody's actual velocity, so the
-            // next key press continues from the current physical motion.
-            velocity = rb.velocity;
+            // With no key held, velocity is reloaded from the rigidbody's actual horizontal
+            // velocity as a fraction of full speed, so the next key press continues from the
+            // current physical motion.
+            velocity = new Vector3(rb.velocity.x, 0, rb.velocity.z) / maxMovementSpeed;
         }
 
 
@@ -234,9 +235,9 @@ public class CharacterController : MonoBehaviour
     {
         RaycastHit hit;
         Interactable interactable = null;
-        // The ray goes through the viewport centre, where the crosshair sits. With no hit,
-        // interactable stays null.
-        if (Physics.Raycast(camera.ViewportPointToRay(new Vector3(0.5f, 0.5f, 0)), out hit))
+        // The ray goes through the viewport centre, where the crosshair sits. With no hit within
+        // maxReichweite, interactable stays null, so a target out of reach is dimmed below.
+        if (Physics.Raycast(camera.ViewportPointToRay(new Vector3(0.5f, 0.5f, 0)), out hit) && hit.distance <= maxReichweite)
         {
             interactable = hit.transform.GetComponent<Interactable>();
             
@@ -254,8 +255,8 @@ public class CharacterController : MonoBehaviour
                     interactable.Use();
             }
         }
-        // The previous target is dimmed once the ray leaves it. Each interactable's highlighted
-        // flag stops repeated brightening from calls made every frame.
+        // The previous target is dimmed once the ray leaves it or it is out of reach. Each
+        // interactable's highlighted flag stops repeated brightening from calls made every frame.
         if (lastInteractable != null)
         {
             if (lastInteractable != interactable)

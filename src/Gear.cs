@@ -26,6 +26,11 @@ public class Gear : MonoBehaviour, Interactable
     private Vector3 velPos;
     private Vector3 velScale;
 
+    void Awake()
+    {
+        m_Rigidbody = GetComponent<Rigidbody>();
+    }
+
     void Update()
     {
         if (pickUpAnimationInProgress)
@@ -88,6 +93,7 @@ public class Gear : MonoBehaviour, Interactable
     public void Use()
     {
         print("GEAR: Took gear");
+            oldParent = transform.parent;
             character.GiveGear(this);
             pickUpAnimationInProgress = true;
             // The collider stays disabled after mounting, so a mounted gear is taken back only

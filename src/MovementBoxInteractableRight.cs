@@ -45,7 +45,9 @@ class MovementBoxInteractableRight : MonoBehaviour, Interactable
             Vector3 leftTransform = Left.transform.GetChild(0).transform.position;
             Vector3 rightTransform = transform.GetChild(0).transform.position;
 
-            LineRenderer lr = gameObject.AddComponent<LineRenderer>();
+            // The line gets an object of its own: the box already has a renderer, and a
+            // GameObject holds only one.
+            LineRenderer lr = new GameObject(name + "Line").AddComponent<LineRenderer>();
             lr.useWorldSpace = true;
             // Point 0 must be the left box's first child, because the left box finds its line to
             // remove by matching this point.

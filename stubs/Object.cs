@@ -68,6 +68,12 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component
         {
+            // As in Unity, an object holds one renderer at most: adding another fails with null.
+            if (typeof(Renderer).IsAssignableFrom(typeof(T)) && GetComponent<Renderer>() != null)
+            {
+                Debug.Log($"Can't add {typeof(T).Name} to {name}: it has a renderer already");
+                return null;
+            }
             T component = Activator.CreateInstance<T>();
             component.gameObject = this;
             components.Add(component);

@@ -48,6 +48,12 @@ public class BootAndPlayerTests
 
         play.Do("look Target");
         Assert.Equal(0.625f, target.color.r, 4);
+        play.room.player.transform.position = new Vector3(0, 0, -10);
+        play.Do("wait 0.1");
+        Assert.Equal(0.5f, target.color.r, 4);
+        play.room.player.transform.position = Vector3.zero;
+        play.Do("look Target");
+        Assert.Equal(0.625f, target.color.r, 4);
         play.Do("look DirectionBoxUp");
         Assert.Equal(0.5f, target.color.r, 4);
         play.Do("click");
@@ -65,6 +71,7 @@ public class BootAndPlayerTests
         var play = new Play().Booted();
         play.Use("DirectionBoxUp", "KeyBoxW");
         Assert.Equal(KeyCode.W, play.cc.forwardMovementKey);
+        Assert.Single(play.cc.GetMovementBoxLines());
         Assert.True(play.cc.characterMovementEnabled);
         play.Use("DirectionBoxUp");
         Assert.Empty(play.cc.GetMovementBoxLines());
