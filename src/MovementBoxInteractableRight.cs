@@ -42,8 +42,8 @@ class MovementBoxInteractableRight : MonoBehaviour, Interactable
 
         if (Left != null)
         {
-            Vector3 leftTransform = Left.transform.GetChild(0).transform.position;
-            Vector3 rightTransform = transform.GetChild(0).transform.position;
+            Vector3 leftPosition = Left.transform.GetChild(0).transform.position;
+            Vector3 rightPosition = transform.GetChild(0).transform.position;
 
             // The line gets an object of its own: the box already has a renderer, and a
             // GameObject holds only one.
@@ -51,8 +51,8 @@ class MovementBoxInteractableRight : MonoBehaviour, Interactable
             lr.useWorldSpace = true;
             // Point 0 must be the left box's first child, because the left box finds its line to
             // remove by matching this point.
-            lr.SetPosition(0, leftTransform);
-            lr.SetPosition(1, rightTransform);
+            lr.SetPosition(0, leftPosition);
+            lr.SetPosition(1, rightPosition);
             lr.startColor = new Color(0.32f,0.84f,0.96f);
             lr.endColor = new Color(0.32f, 0.84f, 0.96f);
             lr.widthMultiplier = 0.03f;
