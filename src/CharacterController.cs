@@ -314,10 +314,10 @@ public class CharacterController : MonoBehaviour
         return gearsTurning;
     }
 
-    public void setGearsTurning(bool bo)
+    public void setGearsTurning(bool turning)
     {
-        gearsTurning = bo;
-        print("Gears Turning: " + bo);
+        gearsTurning = turning;
+        print("Gears Turning: " + turning);
     }
 
     public void IncrementCorrectGears()

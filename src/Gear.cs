@@ -106,9 +106,9 @@ public class Gear : MonoBehaviour, Interactable
         transform.parent = oldParent;
     }
 
-    public void SetMounted(bool bo)
+    public void SetMounted(bool isMounted)
     {
-        mounted = bo;
+        mounted = isMounted;
     }
 
     public Rigidbody GetBody()
